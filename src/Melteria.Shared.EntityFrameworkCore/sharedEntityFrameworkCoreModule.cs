@@ -1,0 +1,7 @@
+using Volo.Abp.Modularity;
+
+namespace Melteria.Shared.EntityFrameworkCore;
+
+public class sharedEntityFrameworkCoreModule : AbpModule
+{
+}

@@ -1,0 +1,7 @@
+namespace Melteria.UserManagement;
+
+public enum ContactInfoType
+{
+    Phone,
+    WhatsApp
+}

@@ -1,0 +1,5 @@
+namespace Melteria.UserManagement.Patient;
+
+public class PatientAddressValueObject
+{
+}

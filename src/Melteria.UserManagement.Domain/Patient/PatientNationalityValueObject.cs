@@ -1,0 +1,6 @@
+namespace Melteria.UserManagement.Patient;
+
+public class PatientNationalityValueObject
+{
+    public string NationalityName { get; set; }
+}

@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+
+namespace Melteria.UserManagement.PerformingPhysician;
+
+public class PerformingPhysicianModalityGroupCalculationEntity
+{
+    public long Id { get; set; }
+    public Guid PerformingPhysicianId { get; set; }
+    public decimal CalculatedValue { get; set; }
+    public bool IsPercentage { get; set; }
+    public ICollection<ModalityGroupValueObject> ModalityGroups { get; set; } = new List<ModalityGroupValueObject>();
+}

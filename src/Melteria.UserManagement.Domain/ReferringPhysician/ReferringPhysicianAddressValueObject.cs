@@ -1,0 +1,5 @@
+namespace gardenor.lims.adminpanel.Doctor;
+
+public class ReferringPhysicianAddressValueObject
+{
+}

@@ -1,0 +1,5 @@
+namespace Melteria.UserManagement.ReferringPhysician;
+
+public class ReferringPhysicianResponsibleSalesValueObject
+{
+}
