@@ -17,9 +17,12 @@ public class EfCoreHashFunctionTests : UserManagementTestBase
     private IHashFunction HashFunction => Provider.GetRequiredService<IHashFunction>();
 
     [Fact]
-    public void CreateHash_gives_the_sha256_hex_from_the_database()
+    public void CreateHash_gives_the_sha256_hex_from_the_database_each_time()
     {
-        Assert.Equal(Sha256Hex, HashFunction.CreateHash(Input));
+        var hashFunction = HashFunction;
+
+        Assert.Equal(Sha256Hex, hashFunction.CreateHash(Input));
+        Assert.Equal(Sha256Hex, hashFunction.CreateHash(Input));
     }
 
     [Fact]

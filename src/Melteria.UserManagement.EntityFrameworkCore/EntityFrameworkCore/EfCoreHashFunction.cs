@@ -19,14 +19,12 @@ namespace Melteria.UserManagement
 
         public string CreateHash(string input)
         {
-            using (var dbContext = _dbContextProvider)
-            {
-                var hash = dbContext.Database
-                    .SqlQuery<string>($"SELECT create_hash({input}) as \"Value\"")
-                    .First();
+            var dbContext = _dbContextProvider;
+            var hash = dbContext.Database
+                .SqlQuery<string>($"SELECT create_hash({input}) as \"Value\"")
+                .First();
 
-                return hash;
-            }
+            return hash;
         }
 
         public Expression<Func<string, string>> GetHashExpression()
