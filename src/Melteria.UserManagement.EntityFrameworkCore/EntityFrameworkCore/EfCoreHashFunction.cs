@@ -10,21 +10,18 @@ namespace Melteria.UserManagement
 {
     public class EfCoreHashFunction : IHashFunction, ITransientDependency
     {
-        private readonly UserManagementDbContext _dbContextProvider;
+        private readonly UserManagementDbContext _dbContext;
 
-        public EfCoreHashFunction(UserManagementDbContext dbContextProvider)
+        public EfCoreHashFunction(UserManagementDbContext dbContext)
         {
-            _dbContextProvider = dbContextProvider;
+            _dbContext = dbContext;
         }
 
         public string CreateHash(string input)
         {
-            var dbContext = _dbContextProvider;
-            var hash = dbContext.Database
+            return _dbContext.Database
                 .SqlQuery<string>($"SELECT create_hash({input}) as \"Value\"")
                 .First();
-
-            return hash;
         }
 
         public Expression<Func<string, string>> GetHashExpression()
